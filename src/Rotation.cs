@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Rotation : MonoBehaviour {
+	public float rotationSpeed_X;
+	public float rotationSpeed_Y;
+	public float rotationSpeed_Z;
+	// Use this for initialization
+	void Start () {
+		
+	}
+
+	// Update is called once per frame
+	void Update () {
+		if(rotationSpeed_Y > 0.0f){
+			// Only positive speeds apply, so negative values never rotate the object.
+			transform.Rotate(Vector3.up, rotationSpeed_Y * Time.deltaTime);
+		}
+		
+		if(rotationSpeed_Z > 0.0f){
+			// The Z speed also turns around the Y axis.
+			transform.Rotate(new Vector3(0, 1, 0), rotationSpeed_Z * Time.deltaTime);
+		}
+	}
+}
