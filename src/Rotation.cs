@@ -17,8 +17,7 @@ public class Rotation : MonoBehaviour {
 		}
 		
 		if(rotationSpeed_Z > 0.0f){
-			// The Z speed also turns around the Y axis.
-			transform.Rotate(new Vector3(0, 1, 0), rotationSpeed_Z * Time.deltaTime);
+			transform.Rotate(new Vector3(0, 0, 1), rotationSpeed_Z * Time.deltaTime);
 		}
 	}
 }
