@@ -849,9 +849,9 @@ public class GameCore : MonoBehaviour {
 			credits += "Alex Example\n";
 			credits += "\n";
 			credits += _t("Contributors:\n");
-			credits += _t("Jordan Sample - Music\n");
-			credits += _t("Morgan Placeholder (www.textures.example) - Textures\n");
-			credits += _t("Taylor Demo - Barrel model\n");
+			credits += _t("Nikolai Varga - Music\n");
+			credits += _t("Jonas Lindqvist (www.texture-artist.example) - Textures\n");
+			credits += _t("Mark Holloway - Barrel model\n");
 			credits += "\n";
 			credits += "Example Studio S.L.\nCopyright (c) 2014\n";			
 			credits += "\n";
