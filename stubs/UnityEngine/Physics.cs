@@ -92,5 +92,13 @@ namespace UnityEngine
 			Vector3 d = new Vector3((2 * position.x - 1) * tan * Screen.width / Screen.height, (2 * position.y - 1) * tan, 1);
 			return new Ray(transform.position, transform.rotation * d);
 		}
+
+		// Pixels from the bottom left; z is the depth in front of the camera.
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float tan = (float)System.Math.Tan(30 * Mathf.Deg2Rad);
+			return new Vector3((p.x / p.z / tan * Screen.height / Screen.width + 1) / 2 * Screen.width, (p.y / p.z / tan + 1) / 2 * Screen.height, p.z);
+		}
 	}
 }
