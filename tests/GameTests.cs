@@ -44,7 +44,10 @@ public class GameTests : IDisposable
 	[Fact]
 	public void It_starts_on_the_menu()
 	{
-		string menu = Play("")[0];
+		List<string> s = Play("jump; click 1; wait x");
+		string menu = s[0];
+		Assert.Single(s);
+		Assert.Equal(3, Count(menu, "Not understood"));
 		Assert.Contains("scene level0", menu);
 		Assert.Contains("Label (0, 180, 1280x252) \"", menu);
 		Assert.Contains("\"Play\"", menu);
