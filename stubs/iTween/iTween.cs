@@ -10,7 +10,7 @@ public class iTween : MonoBehaviour
 	public enum LoopType { loop }
 
 	Vector3[] points;
-	float time, elapsed;
+	float time, elapsed, length;
 	bool loop, orient, running;
 
 	public static Hashtable Hash(params object[] args)
@@ -44,6 +44,9 @@ public class iTween : MonoBehaviour
 		tween.orient = orient;
 		tween.elapsed = 0;
 		tween.running = true;
+		tween.length = 0;
+		for (int i = 1; i < path.Length; i++)
+			tween.length += Vector3.Distance(path[i - 1], path[i]);
 	}
 
 	void Update()
@@ -59,9 +62,6 @@ public class iTween : MonoBehaviour
 				running = false;
 			}
 		}
-		float length = 0;
-		for (int i = 1; i < points.Length; i++)
-			length += Vector3.Distance(points[i - 1], points[i]);
 		float along = length * elapsed / time;
 		for (int i = 1; i < points.Length; i++) {
 			Vector3 leg = points[i] - points[i - 1];
