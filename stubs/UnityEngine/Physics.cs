@@ -76,9 +76,11 @@ namespace UnityEngine
 	{
 		public static Camera main {
 			get {
-				foreach (GameObject g in GameObject.FindGameObjectsWithTag("MainCamera"))
-					if (g.GetComponent<Camera>())
-						return g.GetComponent<Camera>();
+				foreach (GameObject g in GameObject.FindGameObjectsWithTag("MainCamera")) {
+					Camera camera = g.GetComponent<Camera>();
+					if (camera)
+						return camera;
+				}
 				return null;
 			}
 		}
