@@ -92,7 +92,7 @@ namespace UnityEngine
 		{
 			Scene.levelToLoad = null;
 			if (!builders.ContainsKey(name)) {
-				Debug.LogError("Level '" + name + "' couldn't be loaded.");
+				Debug.LogError("The host has no scene called '" + name + "'; the current scene stays.");
 				return;
 			}
 			foreach (GameObject g in Scene.objects.ToArray())

@@ -106,22 +106,18 @@ namespace UnityEngine
 
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 
-		// Eases towards the target like a critically damped spring, over about smoothTime seconds.
+		// Closes a share of the gap each frame, so that the value settles on the target within about
+		// smoothTime seconds without passing it; currentVelocity is left as the rate it moved at.
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
 			float dt = Time.deltaTime;
-			if (dt <= 0)
-				return current;
-			float omega = 2f / Math.Max(0.0001f, smoothTime), k = omega * dt;
-			float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-			float change = current - target;
-			float temp = (currentVelocity + omega * change) * dt;
-			currentVelocity = (currentVelocity - omega * temp) * decay;
-			float result = target + (change + temp) * decay;
-			if (target > current == result > target) {
-				result = target;
+			if (dt <= 0) {
 				currentVelocity = 0;
+				return current;
 			}
+			float share = smoothTime <= dt ? 1 : 1 - (float)Math.Exp(-4 * dt / smoothTime);
+			float result = current + (target - current) * share;
+			currentVelocity = (result - current) / dt;
 			return result;
 		}
 	}
