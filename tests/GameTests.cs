@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // The program's jobs, each played through the built start as its own process (the game's state is static).
@@ -22,10 +23,10 @@ public class GameTests : IDisposable
 	public void Dispose() { File.Delete(prefs); }
 
 	// Each printed screen, from the first one on.
-	List<string> Play(string commands, string lang = "C.UTF-8")
+	List<string> Play(string commands, string lang = "C.UTF-8", string dir = "")
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet") {
-			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8
+			WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8
 		};
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "example.dll"));
 		start.ArgumentList.Add(prefs);
@@ -80,6 +81,42 @@ public class GameTests : IDisposable
 		Assert.Contains("Label (208, 36, 160x160) \"2\"", s[3]);
 		Assert.Contains("Label (537, 36, 160x160) \"10\"", s[3]);
 		Assert.DoesNotContain("Tap to shoot!", s[3]);
+	}
+
+	[Fact]
+	public void Dragging_turns_the_view_round_the_target_without_firing_while_a_tap_fires()
+	{
+		List<string> s = Play(string.Join("; ", Play_, Level1, Ok, "drag 400 300 200 0", "click 515 360"));
+		string[] before = Regex.Match(s[3], @"Main Camera \((.*?)\)").Groups[1].Value.Split(", ");
+		string[] after = Regex.Match(s[4], @"Main Camera \((.*?)\)").Groups[1].Value.Split(", ");
+		Assert.NotEqual(before[0], after[0]);
+		Assert.Equal(before[1], after[1]);
+		Assert.Contains("Label (537, 36, 160x160) \"10\"", s[4]);
+		Assert.DoesNotContain("s_laser", s[4]);
+		Assert.Contains("Label (537, 36, 160x160) \"9\"", s[5]);
+		Assert.Contains("sounds s_laser", s[5]);
+	}
+
+	[Fact]
+	public void The_keys_save_a_screenshot_hide_and_show_the_gui_and_freeze_and_resume_time()
+	{
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		List<string> s = Play(string.Join("; ", Play_, Level1, Ok, "key S", "key Keypad1", "key Keypad2", "key Keypad3", "wait 1", "key Keypad4", "wait 1"), dir: dir);
+		int screenshots = Directory.GetFiles(dir, "screenshot*.png").Length;
+		Directory.Delete(dir, true);
+		Assert.Equal(1, screenshots);
+		Assert.DoesNotContain("\ngui ", s[5]);
+		Assert.Contains("\ngui ", s[6]);
+		Assert.Equal(s[7].Split(" scene")[0], s[8].Split(" scene")[0]);
+		Assert.NotEqual(s[9].Split(" scene")[0], s[10].Split(" scene")[0]);
+	}
+
+	[Fact]
+	public void Loading_a_level_a_minute_after_the_last_ad_shows_an_interstitial_ad()
+	{
+		List<string> s = Play(string.Join("; ", Play_, Level1, Ok, "wait 60", Restart, Yes));
+		Assert.DoesNotContain("interstitial", string.Concat(s.Take(6)));
+		Assert.Contains("log Ads stand-in: interstitial ad", s[6]);
 	}
 
 	[Fact]
