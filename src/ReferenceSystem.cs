@@ -8,6 +8,7 @@ public class ReferenceSystem : MonoBehaviour {
 	private Vector3 newPos;
 	private Quaternion newRot;
 	private Vector3 ref_system_ini_pos = Vector3.zero;
+	private float ref_system_ini_yaw;
 	private Vector3 ref_dif_pos;
 	private Quaternion ref_dif_rot;
 	private Vector3 ini_pos;
@@ -21,6 +22,7 @@ public class ReferenceSystem : MonoBehaviour {
 		if (reference_system != null && reference_system.Length > 0) {
 			ref_system = GameObject.Find (reference_system);
 			ref_system_ini_pos = new Vector3 (ref_system.transform.position.x, ref_system.transform.position.y, ref_system.transform.position.z);
+			ref_system_ini_yaw = ref_system.transform.rotation.eulerAngles.y;
 		}
 	}
 	
@@ -36,8 +38,8 @@ public class ReferenceSystem : MonoBehaviour {
 			ref_dif_pos = ref_system.transform.position - ref_system_ini_pos;
 			transform.position = ini_pos + ref_dif_pos;
 
-			// Only the reference object's yaw carries over; its pitch and roll are ignored.
-			transform.RotateAround(ref_system.transform.position,Vector3.up,ref_system.transform.rotation.eulerAngles.y);
+			// Only the reference object's change of yaw since Start carries over; its pitch and roll are ignored.
+			transform.RotateAround(ref_system.transform.position,Vector3.up,ref_system.transform.rotation.eulerAngles.y - ref_system_ini_yaw);
 
 		}
 	}

@@ -13,6 +13,9 @@ public class RobotSmoothMotion : MonoBehaviour {
 
 	public string reference_system;
 	private Vector3 ref_system_ini_pos = Vector3.zero;
+	private float ref_system_ini_yaw;
+	private Vector3 ini_pos;
+	private Quaternion ini_rot;
 
 	private Vector3 newPos;
 	private Quaternion newRot; 
@@ -35,6 +38,8 @@ public class RobotSmoothMotion : MonoBehaviour {
 	void Start () {
 		robot_status = RobotStatus.Normal;
 		ts_status_changed = Time.time;
+		ini_pos = transform.position;
+		ini_rot = transform.rotation;
 
 		if(path != null && path.Length > 0)
 		{
@@ -89,6 +94,7 @@ public class RobotSmoothMotion : MonoBehaviour {
 				ref_system_ini_pos = new Vector3(ref_system.transform.position.x,
 				                                 ref_system.transform.position.y,
 				                                 ref_system.transform.position.z);
+				ref_system_ini_yaw = ref_system.transform.rotation.eulerAngles.y;
 			}
 		}
 	}
@@ -107,12 +113,17 @@ public class RobotSmoothMotion : MonoBehaviour {
 			transform.position = itween_dummy.transform.position + ref_dif_pos;
 			transform.rotation = itween_dummy.transform.rotation;
 		}
+		else if(ref_system != null)
+		{
+			transform.position = ini_pos + ref_dif_pos;
+			transform.rotation = ini_rot;
+		}
 
 		if(ref_system != null)
 		{
-			// Uses the frame's absolute yaw, which is safe only because position and rotation were
-			// reset from the dummy just above.
-			transform.RotateAround(ref_system.transform.position, Vector3.up, ref_system.transform.rotation.eulerAngles.y);            
+			// Uses the frame's change of yaw since Start, which is safe only because position and
+			// rotation were reset from the dummy or the start pose just above.
+			transform.RotateAround(ref_system.transform.position, Vector3.up, ref_system.transform.rotation.eulerAngles.y - ref_system_ini_yaw);            
 		}
 
 		if((robot_status == RobotStatus.Burning) && ((Time.time - ts_status_changed) > timeExplode))
@@ -123,6 +134,11 @@ public class RobotSmoothMotion : MonoBehaviour {
 
 	void destroy_robot()
 	{
+		if(robot_status == RobotStatus.Destroyed)
+			return;
+		robot_status = RobotStatus.Destroyed;
+		if(itween_dummy != null)
+			Destroy(itween_dummy);
 		GameObject.Find("GameCoreObject").GetComponent<AudioSource>().PlayOneShot(s_robot_explosion);
 		GameCore.notify_robot_destroyed(this.name);
 		Instantiate(robotExplosion, transform.position, transform.rotation);

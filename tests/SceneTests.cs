@@ -144,6 +144,9 @@ public class SceneTests
 		Make("P3", new Vector3(10, 0, 10));
 		// Legs of 10, 10 and 14.1 units, closed back to P1, in 3.414 seconds: 10 units a second.
 		RobotSmoothMotion robot = Robot("P1,P2,P3", 3.414f);
+		// A frame that starts turned and stays still leaves the path as it is.
+		Make("Frame", Vector3.zero).transform.rotation = Quaternion.Euler(0, 90, 0);
+		robot.reference_system = "Frame";
 		Run(1);
 		Near(new Vector3(10, 0, 0), robot.transform.position);
 		Run(1);
@@ -187,14 +190,16 @@ public class SceneTests
 	public void A_reference_system_carries_its_object_until_a_shot_releases_it()
 	{
 		GameObject frame = Make("Frame", Vector3.zero);
+		frame.transform.rotation = Quaternion.Euler(0, -90, 0);
 		GameObject rider = Make("Rider", new Vector3(5, 0, 0), 1);
 		ReferenceSystem follow = rider.AddComponent<ReferenceSystem>();
 		follow.reference_system = "Frame";
 		follow.release_on_shoot = true;
 		rider.AddComponent<Rigidbody>().useGravity = false;
 		Run(0.1f);
+		Near(new Vector3(5, 0, 0), rider.transform.position, 0.01f);
 		frame.transform.position = new Vector3(0, 0, 3);
-		frame.transform.rotation = Quaternion.Euler(0, 90, 0);
+		frame.transform.rotation = Quaternion.Euler(0, 0, 0);
 		Run(0.1f);
 		Near(new Vector3(0, 0, -2), rider.transform.position, 0.01f);
 
