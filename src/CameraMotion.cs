@@ -243,13 +243,13 @@ public class CameraMotion : MonoBehaviour {
 						float mouse_x = Input.GetAxis("Mouse X") * xSpeed * 0.04f;
 						float mouse_y = Input.GetAxis("Mouse Y") * ySpeed * 0.01f;
 						if(mouse_x > 10.0f)
-							mouse_x = 20.0f;
+							mouse_x = 10.0f;
 						if(mouse_y > 10.0f)
-							mouse_y = 20.0f;
+							mouse_y = 10.0f;
 						if(mouse_x < -10.0f)
 							mouse_x = -10.0f;
 						if(mouse_y < -10.0f)
-							mouse_y = -20.0f;
+							mouse_y = -10.0f;
 					x += mouse_x;
 					y -= mouse_y;
 					}

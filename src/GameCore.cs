@@ -426,7 +426,8 @@ public class GameCore : MonoBehaviour {
 			if(GUI.Button(new Rect(Screen.width - icon_size, Screen.height - icon_size, icon_size, icon_size), String.Empty)) {
 				GetComponent<AudioSource>().PlayOneShot(sound_press);
 				
-				screen_id_previous = screen_id;
+				if(screen_id != GUIScreens.screen.Debug_screen)
+					screen_id_previous = screen_id;
 				screen_id = GUIScreens.screen.Debug_screen;
 			}
 		}

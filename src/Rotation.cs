@@ -11,12 +11,15 @@ public class Rotation : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if(rotationSpeed_Y > 0.0f){
-			// Only positive speeds apply, so negative values never rotate the object.
+		if(rotationSpeed_X != 0.0f){
+			transform.Rotate(Vector3.right, rotationSpeed_X * Time.deltaTime);
+		}
+		
+		if(rotationSpeed_Y != 0.0f){
 			transform.Rotate(Vector3.up, rotationSpeed_Y * Time.deltaTime);
 		}
 		
-		if(rotationSpeed_Z > 0.0f){
+		if(rotationSpeed_Z != 0.0f){
 			transform.Rotate(new Vector3(0, 0, 1), rotationSpeed_Z * Time.deltaTime);
 		}
 	}

@@ -260,7 +260,7 @@ public class SceneTests
 		Run(1);
 		Near(new Vector3(0, 45, 0), planet.transform.eulerAngles, 0.05f);
 		Near(new Vector3(0, 0, 30), spinner.transform.eulerAngles, 0.05f);
-		Near(Vector3.zero, backwards.transform.eulerAngles, 0.05f);
+		Near(new Vector3(0, 330, 0), backwards.transform.eulerAngles, 0.05f);
 	}
 
 	[Fact]
