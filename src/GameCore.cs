@@ -194,7 +194,7 @@ public class GameCore : MonoBehaviour {
 		}
 		
 		cam = GameObject.Find("Main Camera");
-		cam_motion = (CameraMotion)cam.GetComponent(typeof(CameraMotion));
+		cam_motion = cam.GetComponent<CameraMotion>();
 		
 		// Loads level progress.
 		if(level_stars == null) {

@@ -30,7 +30,7 @@ public class PortalListener : MonoBehaviour {
 				// exit name is also skipped.
 				if(!portals[i].name.StartsWith(exit_portal)){
 					
-					Portal portal = portals[i].GetComponent("Portal") as Portal;
+					Portal portal = portals[i].GetComponent<Portal>();
 
 					if(portal.exit != null){
 						
