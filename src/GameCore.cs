@@ -252,8 +252,8 @@ public class GameCore : MonoBehaviour {
 		
 		// The last level unlocks index + 2, which is 101 when level 100 has stars. The value is
 		// clamped to stay within 1..100.
-		if(last_unlocked_level > 100)
-			last_unlocked_level = 100;
+		if(last_unlocked_level > total_levels)
+			last_unlocked_level = total_levels;
 		
 		if(last_unlocked_level < 1)
 			last_unlocked_level = 1;
@@ -843,7 +843,7 @@ public class GameCore : MonoBehaviour {
 			
 		} else if(screen_id == GUIScreens.screen.Credits) {
 			
-			GUI.Label(new Rect(widthp(30), heightp(00), widthp(40), heightp(10)), _t("Credits"));
+			GUI.Label(new Rect(widthp(30), heightp(0), widthp(40), heightp(10)), _t("Credits"));
 			
 			string credits = "\n";
 			credits += _t("Design, programming and testing:\n");
@@ -947,7 +947,7 @@ public class GameCore : MonoBehaviour {
 			int level_margin = widthp(1);
 			int level_height = heightp(15);
 			
-			GUI.Label(new Rect(widthp(20), heightp(00), widthp(60), heightp(10)), _t("Select level"));
+			GUI.Label(new Rect(widthp(20), heightp(0), widthp(60), heightp(10)), _t("Select level"));
 			
 			cursorx = widthp(10.5f);
 			cursory = heightp(10);
@@ -1155,7 +1155,7 @@ public class GameCore : MonoBehaviour {
 			GUI.DrawTexture(rect_aux, icon_reload);
 			
 			// Menu icon
-			rect_aux = new Rect(widthp(50) + icon_size*2/2, heightp(60) - icon_size/2, icon_size, icon_size);
+			rect_aux = new Rect(widthp(50) + icon_size, heightp(60) - icon_size/2, icon_size, icon_size);
 			
 			if(GUI.Button(rect_aux, String.Empty)) {
 				GetComponent<AudioSource>().PlayOneShot(sound_press);

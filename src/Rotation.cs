@@ -20,7 +20,7 @@ public class Rotation : MonoBehaviour {
 		}
 		
 		if(rotationSpeed_Z != 0.0f){
-			transform.Rotate(new Vector3(0, 0, 1), rotationSpeed_Z * Time.deltaTime);
+			transform.Rotate(Vector3.forward, rotationSpeed_Z * Time.deltaTime);
 		}
 	}
 }
