@@ -166,9 +166,6 @@ public class GameCore : MonoBehaviour {
 		if(!is_level_playable()){
 			Destroy(GameObject.Find("EasyJoystick"));
 		}
-		else{
-			GameObject joystick = GameObject.Find("EasyJoystick");
-		}
 		
 		RenderSettings.ambientLight = new Color(1f, 1f, 1f, 1f);
 		RenderSettings.skybox = skybox1;
@@ -765,8 +762,6 @@ public class GameCore : MonoBehaviour {
 			int credits_x = widthp(33);
 			int link_x = widthp(66);
 			
-			int link_x2 = -1;
-			
 			int menu_options_width = widthp(33);
 			
 			cursorx = widthp(0);
@@ -781,9 +776,6 @@ public class GameCore : MonoBehaviour {
 				show_level_selector = true;
 				screen_id = GUIScreens.screen.Level_selection;
 			}
-
-			rect_aux = new Rect(link_x2, cursory, menu_options_width, heightp(10));
-
 			
 			rect_aux = new Rect(credits_x, cursory, menu_options_width, heightp(10));
 			GUI.Label(rect_aux, _t("Credits"));

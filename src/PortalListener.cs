@@ -34,7 +34,7 @@ public class PortalListener : MonoBehaviour {
 
 					if(portal.exit != null){
 						
-						gameObject.transform.position = new Vector3 (portal.exit.transform.position.x,portal.exit.transform.position.y, portal.exit.transform.position.z);
+						gameObject.transform.position = portal.exit.transform.position;
 
 						Vector3 speed = gameObject.GetComponent<Rigidbody>().velocity;
 						Vector3 dif = portal.exit.transform.rotation.eulerAngles;

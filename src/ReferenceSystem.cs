@@ -21,7 +21,7 @@ public class ReferenceSystem : MonoBehaviour {
 		
 		if (reference_system != null && reference_system.Length > 0) {
 			ref_system = GameObject.Find (reference_system);
-			ref_system_ini_pos = new Vector3 (ref_system.transform.position.x, ref_system.transform.position.y, ref_system.transform.position.z);
+			ref_system_ini_pos = ref_system.transform.position;
 			ref_system_ini_yaw = ref_system.transform.rotation.eulerAngles.y;
 		}
 	}

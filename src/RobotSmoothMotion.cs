@@ -91,9 +91,7 @@ public class RobotSmoothMotion : MonoBehaviour {
 			}
 			else
 			{
-				ref_system_ini_pos = new Vector3(ref_system.transform.position.x,
-				                                 ref_system.transform.position.y,
-				                                 ref_system.transform.position.z);
+				ref_system_ini_pos = ref_system.transform.position;
 				ref_system_ini_yaw = ref_system.transform.rotation.eulerAngles.y;
 			}
 		}
