@@ -760,7 +760,7 @@ public class GameCore : MonoBehaviour {
 			
 			int play_x = 0;
 			int credits_x = widthp(33);
-			int link_x = widthp(66);
+			int quit_x = widthp(66);
 			
 			int menu_options_width = widthp(33);
 			
@@ -790,7 +790,7 @@ public class GameCore : MonoBehaviour {
 			
 			cursorx += widthp(25);
 			
-			rect_aux = new Rect(link_x, cursory, menu_options_width, heightp(10));
+			rect_aux = new Rect(quit_x, cursory, menu_options_width, heightp(10));
 			GUI.Label(rect_aux, _t("Quit"));
 			
 			if(GUI.Button(rect_aux, String.Empty)) {
@@ -1481,10 +1481,10 @@ public class GameCore : MonoBehaviour {
 		// only when strictly more than 24 hours have passed.
 		DateTime now = DateTime.Now;
 		DateTime ts = DateTime.FromBinary(ts_atomic);
-		TimeSpan aux = now.Subtract(ts);
+		TimeSpan elapsed = now.Subtract(ts);
 		
-		TimeSpan flag = new TimeSpan(24, 0, 0);
-		int result = TimeSpan.Compare(aux, flag);
+		TimeSpan cooldown = new TimeSpan(24, 0, 0);
+		int result = TimeSpan.Compare(elapsed, cooldown);
 		
 		if(result > 0)
 			return true;

@@ -37,11 +37,11 @@ public class PortalListener : MonoBehaviour {
 						gameObject.transform.position = portal.exit.transform.position;
 
 						Vector3 speed = gameObject.GetComponent<Rigidbody>().velocity;
-						Vector3 dif = portal.exit.transform.rotation.eulerAngles;
+						Vector3 exit_angles = portal.exit.transform.rotation.eulerAngles;
 						
 						// The velocity is rotated by the exit's world rotation, without undoing
 						// the entry portal's rotation.
-						gameObject.GetComponent<Rigidbody>().velocity = Quaternion.Euler(dif.x,dif.y,dif.z) * speed; 
+						gameObject.GetComponent<Rigidbody>().velocity = Quaternion.Euler(exit_angles.x,exit_angles.y,exit_angles.z) * speed; 
 						
 						exit_portal = portal.exit.name;
 						break;
