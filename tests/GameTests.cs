@@ -7,7 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The program's jobs, each played through the built start as its own process (the game's state is static).
+// What the program does, each part played through the built start as its own process (the game's state is static).
 public class GameTests : IDisposable
 {
 	// Screen pixels from the top left on the 1280 x 720 screen.

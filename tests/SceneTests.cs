@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The scene components' jobs, run through the engine stand-in's frame loop (its scene is static).
+// What the scene components do, run through the engine stand-in's frame loop (its scene is static).
 public class SceneTests
 {
 	public SceneTests()
